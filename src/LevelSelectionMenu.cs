@@ -67,6 +67,7 @@ public class LevelSelectionMenu : MonoBehaviour {
         obj = EventSystem.current.currentSelectedGameObject;
         if (obj && obj.transform.Find("LevelNumber"))
         {
+            obj.GetComponent<Image>().sprite = selectedSprite;
         }
 
     }
@@ -76,6 +77,7 @@ public class LevelSelectionMenu : MonoBehaviour {
         obj = EventSystem.current.currentSelectedGameObject;
         if (obj && obj.transform.Find("LevelNumber") && obj.GetComponent<Image>())
         {
+            obj.GetComponent<Image>().sprite = upSprite;
         }
     }
 

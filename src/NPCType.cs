@@ -1,0 +1,4 @@
+/// <summary>
+/// The kinds of character that an object pool holds.
+/// </summary>
+public enum NPCType { Enemy, Boss }
