@@ -21,7 +21,7 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) { bool x = a, y = b; return x && y ? ReferenceEquals(a, b) : x == y; }
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static void Destroy(Object o) => Engine.dying.Add(o);
+        public static void Destroy(Object o) { if (o) Engine.dying.Add(o); }
         public static void DontDestroyOnLoad(Object o) { }
         public static Object FindObjectOfType(Type type) => Engine.Live(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
