@@ -30,7 +30,7 @@ public class SingeltonBase<T> : UnityEngine.MonoBehaviour where T : UnityEngine.
         {
             _instance = this as T;
         }
-        else
+        else if(_instance != this)
         {
             // A second copy destroys its whole GameObject, including any other components on it.
             Destroy(gameObject);

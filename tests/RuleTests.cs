@@ -213,8 +213,19 @@ public class RuleTests : GameTest
         Engine.Frame();
         Assert.Same(first, GameManager.Instance);
         Assert.False(second);
+        // Another script's Awake asks for the HUD before the HUD's own Awake has run.
+        var level = Engine.Prefab("Level");
+        level.AddComponent<AsksForTheHud>();
+        level.AddComponent<HUD>();
+        var hud = Object.Instantiate(level).GetComponent<HUD>();
+        Engine.Frame();
+        Assert.True(hud);
+        Object.Destroy(hud.gameObject);
+        Engine.Frame();
         Assert.Equal(HideFlags.HideAndDontSave, HUD.Instance.gameObject.hideFlags);
     }
+
+    class AsksForTheHud : MonoBehaviour { void Awake() => HUD.Instance.EnableDisableHud(true); }
 
     [Fact]
     public void MenuManagerStepsFromMainMenuToLevelSelectionToTheLevel()
