@@ -73,7 +73,7 @@ public class DialogueManager : MonoBehaviour {
 		cg.alpha = 1;
 		// The HUD stays hidden until the hero's line has finished and both portraits have slid
 		// back.
-		SingeltonBase<HUD>.Instance.EnableDisableHud(false);
+		HUD.Instance.EnableDisableHud(false);
 		
 		//move enemy
 		enemy.GetComponent<ITweenMagic>().PlayForwardUIMovement();
@@ -139,7 +139,7 @@ public class DialogueManager : MonoBehaviour {
 			cg.alpha = 0;
 
 			//restore hud
-			SingeltonBase<HUD>.Instance.EnableDisableHud(true);
+			HUD.Instance.EnableDisableHud(true);
 		}
 	}
 	

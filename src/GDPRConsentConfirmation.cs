@@ -15,7 +15,7 @@ public class GDPRConsentConfirmation: MonoBehaviour
         {
             isClickOnce = true;
             
-            SingeltonBase<GDPRManager>.Instance.SendUserConsentResponseToTapdaq(true);
+            GDPRManager.Instance.SendUserConsentResponseToTapdaq(true);
             Destroy(this.gameObject);
         }
         
@@ -31,6 +31,6 @@ public class GDPRConsentConfirmation: MonoBehaviour
             Application.OpenURL("https://docs.google.com/document/d/EXAMPLE_DOCUMENT_ID/pub");
         }
         
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("GDPR:Policy");
+        GAManager.Instance.LogDesignEvent("GDPR:Policy");
     }
 }

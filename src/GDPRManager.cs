@@ -20,7 +20,7 @@ public partial class GDPRManager:SingeltonBase<GDPRManager>
 		}
 		UserPrefs.Load();
 		// Set right after loading so other managers know the saved preferences can be read.
-		SingeltonBase<GameManager>.Instance.isPrefLoaded = true;
+		GameManager.Instance.isPrefLoaded = true;
 		if (UserPrefs.isConsentGiven)
 		{
 			if (FindObjectOfType<TapdaqUIManager>())
@@ -42,7 +42,7 @@ public partial class GDPRManager:SingeltonBase<GDPRManager>
 	void DisplayConsetPanel()
 	{
 		Instantiate(Resources.Load("GDPRConsentConfirmation") as GameObject);
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("GDPR:PanelShow");
+		GAManager.Instance.LogDesignEvent("GDPR:PanelShow");
 		Debug.Log("Display Consent Panel");
 	}
 	public void SendUserConsentResponseToTapdaq(bool userConsentResponse)
@@ -55,6 +55,6 @@ public partial class GDPRManager:SingeltonBase<GDPRManager>
 		{
 			FindObjectOfType<TapdaqUIManager>().InitializeTapdaq(userConsentResponse);
 		}
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("GDPR:Accept");
+		GAManager.Instance.LogDesignEvent("GDPR:Accept");
 	}
 }

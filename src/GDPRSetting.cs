@@ -6,7 +6,7 @@ public class GDPRSetting : MonoBehaviour
     /// Despite its name, this confirms withdrawing consent.
     /// </summary>
     public void BtnAgree() {
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("GDPR:AgreeRevoke");
+        GAManager.Instance.LogDesignEvent("GDPR:AgreeRevoke");
         // Clears stored consent; ads already running are not stopped here, and the panel returns
         // on the next launch.
         UserPrefs.isConsentGiven = false;
@@ -15,7 +15,7 @@ public class GDPRSetting : MonoBehaviour
     }
     public void BtnBack()
     {
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("GDPR:CancelRevoke");
+        GAManager.Instance.LogDesignEvent("GDPR:CancelRevoke");
         Destroy(gameObject);
     }
     public void  BtnTapdaqLink()

@@ -57,7 +57,7 @@ public class LevelSelectionMenu : MonoBehaviour {
     {
         Time.timeScale = 1;
         StartCoroutine(UpdateLevelArray(1));
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelSelection");
+        GAManager.Instance.LogDesignEvent("LevelSelection");
         setCurrentLevelScreen();
     }
 
@@ -85,7 +85,7 @@ public class LevelSelectionMenu : MonoBehaviour {
     public void OnLevelButtonPress(int LevelID)
     {
         GlobalAudioPlayer.PlaySFX("ClickSound");
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("LevelSelection:EpisodeNumber:" + (LevelID + 1) + "LevelNumber:" + (UserPrefs.currentLevelsArray[LevelID] + 1));
+        GAManager.Instance.LogDesignEvent("LevelSelection:EpisodeNumber:" + (LevelID + 1) + "LevelNumber:" + (UserPrefs.currentLevelsArray[LevelID] + 1));
         // Converts episode index and in-episode progress into one global level number, assuming
         // every episode before this one holds maxLevelsArray[LevelID] levels; e.g. episode 2
         // (index 1) with 10 levels and progress 3 gives 3 + 10 * 1 = 13.
@@ -137,7 +137,7 @@ public class LevelSelectionMenu : MonoBehaviour {
                 // Only the episode just unlocked plays its lock animation, after the delay t, and
                 // the loop waits for the tween's own duration before hiding the lock sprite,
                 // otherwise the sprite would vanish mid-animation.
-                if (SingeltonBase<GameManager>.Instance.isEpisodeUnlocked && i == SingeltonBase<GameManager>.Instance.episodeUnlockedNumber)
+                if (GameManager.Instance.isEpisodeUnlocked && i == GameManager.Instance.episodeUnlockedNumber)
                 {
                     yield return new WaitForSeconds(t);
                     LevelsArray[i].transform.Find("LockedSprite").gameObject.GetComponent<ITweenMagic>().PlayForwardUIMovement();
@@ -171,7 +171,7 @@ public class LevelSelectionMenu : MonoBehaviour {
         }
         // Cleared after the loop so the unlock animation plays once and not again on the next
         // visit to this menu.
-        SingeltonBase<GameManager>.Instance.isEpisodeUnlocked = false;
+        GameManager.Instance.isEpisodeUnlocked = false;
     }
 
     public void OnButtonPress(string ID)

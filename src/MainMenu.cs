@@ -17,9 +17,9 @@ public class MainMenu : MonoBehaviour
     private void Start()
     {
         // Music waits the same delay the prefs load takes.
-        Invoke("PlayMusic", SingeltonBase<GameManager>.Instance.userPrefsLoadTime);
+        Invoke("PlayMusic", GameManager.Instance.userPrefsLoadTime);
         
-        if(SingeltonBase<GameManager>.Instance.isPrefLoaded)
+        if(GameManager.Instance.isPrefLoaded)
         {
             SetBattleModeStatus();
         }
@@ -30,7 +30,7 @@ public class MainMenu : MonoBehaviour
             Invoke("SetBattleModeStatus", 0.4f);
         }
 
-        if(SingeltonBase<GameManager>.Instance.isEpisodeUnlocked)
+        if(GameManager.Instance.isEpisodeUnlocked)
         {
             // Skips straight to campaign from Start, which destroys this menu before it is ever
             // used.
@@ -73,47 +73,47 @@ public class MainMenu : MonoBehaviour
         switch (ID)
         {
             case "Settings":
-                SingeltonBase<MenuManager>.Instance.InstantiatePopup(MenuManager.PopupName.Settings);
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Settings");
+                MenuManager.Instance.InstantiatePopup(MenuManager.PopupName.Settings);
+                GAManager.Instance.LogDesignEvent("MainMenu:Settings");
                 break;
             case "Facebook":
                 Application.OpenURL("https://www.facebook.com/ExampleStudio/");
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:facebook");
+                GAManager.Instance.LogDesignEvent("MainMenu:facebook");
                 break;
             case "Twitter":
                 Application.OpenURL("https://twitter.com/ExampleStudio");
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Twitter");
+                GAManager.Instance.LogDesignEvent("MainMenu:Twitter");
                 break;
             case "PlayCampaignMode":
-                SingeltonBase<GameManager>.Instance.currentGameMode = GameManager.GameMode.CampaignMode;
-                SingeltonBase<MenuManager>.Instance.InstantiateNextMenu();
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:CampaignMode");
+                GameManager.Instance.currentGameMode = GameManager.GameMode.CampaignMode;
+                MenuManager.Instance.InstantiateNextMenu();
+                GAManager.Instance.LogDesignEvent("MainMenu:CampaignMode");
                 Destroy(gameObject);
 				break;
             case "PlaySurvivalMode":
-                SingeltonBase<GameManager>.Instance.currentGameMode = GameManager.GameMode.SurvivalMode;
-                SingeltonBase<MenuManager>.Instance.InstantiateNextMenu();
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:SurvivalMode");
+                GameManager.Instance.currentGameMode = GameManager.GameMode.SurvivalMode;
+                MenuManager.Instance.InstantiateNextMenu();
+                GAManager.Instance.LogDesignEvent("MainMenu:SurvivalMode");
                 Destroy(gameObject);
                 break;
             case "BattleMode":
                 if(UserPrefs.isBattleModeUnlocked)
                 {
-                    SingeltonBase<GameManager>.Instance.currentGameMode = GameManager.GameMode.BattleMode;
-                    SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:BattleMode");
-					SingeltonBase<MenuManager> .Instance.InstantiateMenu(GameManager.GameState.ENEMYSELECTION);
+                    GameManager.Instance.currentGameMode = GameManager.GameMode.BattleMode;
+                    GAManager.Instance.LogDesignEvent("MainMenu:BattleMode");
+					MenuManager.Instance.InstantiateMenu(GameManager.GameState.ENEMYSELECTION);
 					Destroy(gameObject);
 					
 				}
 				else
                 {
 					// A locked press only shows the unlock popup and logs no event.
-					SingeltonBase<MenuManager>.Instance.InstantiatePopup(MenuManager.PopupName.BATTLEMODEUNLOCK);
+					MenuManager.Instance.InstantiatePopup(MenuManager.PopupName.BATTLEMODEUNLOCK);
 				}
                 break;
             case "Customize":
-                SingeltonBase<MenuManager>.Instance.InstantiateMenu(GameManager.GameState.PLAYERSELECTION);
-                SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Customize");
+                MenuManager.Instance.InstantiateMenu(GameManager.GameState.PLAYERSELECTION);
+                GAManager.Instance.LogDesignEvent("MainMenu:Customize");
 				Destroy(gameObject);
 				break;
             case "Share":
