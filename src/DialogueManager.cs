@@ -19,7 +19,7 @@ public class DialogueManager : MonoBehaviour {
 
 	private CanvasGroup cg;														//canvasgroup ref
 	
-	private int currrentLevel;													//current level in the episode
+	private int currentLevel;													//current level in the episode
 	private int currentEpisode;													//current episode
 	
 	public float delayBetweenTyping = 0.1f;										//delay between types of each char
@@ -38,10 +38,10 @@ public class DialogueManager : MonoBehaviour {
 		currentEpisode = Constants.selectedLevel / 6;
 		// Six levels per episode: selectedLevel 13 gives episode 2, level 1. Changing the level
 		// count per episode means changing both divisors.
-		currrentLevel = Constants.selectedLevel % 6;
+		currentLevel = Constants.selectedLevel % 6;
 
 		//only on the first level of every episode after the first one
-		if(currentEpisode != 0 && currrentLevel == 0){
+		if(currentEpisode != 0 && currentLevel == 0){
 			// Episode 0 never plays the exchange, even on its first level.
 			StartDialoguesNow();
 		}
@@ -52,7 +52,7 @@ public class DialogueManager : MonoBehaviour {
 	public void StartDialoguesNow(){
 		//set up everything required before starting dialogues sequence
 		
-		if(currrentLevel == 0){
+		if(currentLevel == 0){
 			//player img
 			playerIcon.sprite = playerSprites[UserPrefs.selectedTexture];
 			

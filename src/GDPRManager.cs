@@ -32,14 +32,14 @@ public partial class GDPRManager:SingeltonBase<GDPRManager>
 		}
 		else {
 			// Ads are not started here; they start only once the player accepts on the panel.
-			DisplayConsetPanel();
+			DisplayConsentPanel();
 		}
 		mgr=SingeltonBase<TapdaqManager> .Instance;
 	}
 
 
 
-	void DisplayConsetPanel()
+	void DisplayConsentPanel()
 	{
 		Instantiate(Resources.Load("GDPRConsentConfirmation") as GameObject);
 		GAManager.Instance.LogDesignEvent("GDPR:PanelShow");

@@ -225,25 +225,25 @@ public class LevelSelectionMenu : MonoBehaviour {
     public void CarouselView(Vector2 value)
     {
         float default_scale = 1;
-        float first_sacle = default_scale, second_scale = default_scale, third_scale = default_scale;
+        float first_scale = default_scale, second_scale = default_scale, third_scale = default_scale;
         if (value.x >= -.1f && value.x <= .5f)
         {
-            first_sacle = -value.x + 1;
+            first_scale = -value.x + 1;
             second_scale = value.x - .5f + 1;
             third_scale = value.x - 1 + 1;
         }
         else if (value.x > .5f && value.x <= 1.1f)
         {
-            first_sacle = -value.x + 1;
+            first_scale = -value.x + 1;
             second_scale = .5f - value.x + 1;
             third_scale = value.x - 1 + 1;
         }
 
-        first_sacle = first_sacle < minimumScaleValue ? minimumScaleValue : first_sacle;
+        first_scale = first_scale < minimumScaleValue ? minimumScaleValue : first_scale;
         second_scale = second_scale < minimumScaleValue ? minimumScaleValue : second_scale;
         third_scale = third_scale < minimumScaleValue ? minimumScaleValue : third_scale;
 
-        LevelsArray[0].transform.localScale = new Vector3(first_sacle, first_sacle, first_sacle);
+        LevelsArray[0].transform.localScale = new Vector3(first_scale, first_scale, first_scale);
         LevelsArray[1].transform.localScale = new Vector3(second_scale, second_scale, second_scale);
         LevelsArray[2].transform.localScale = new Vector3(third_scale, third_scale, third_scale);
     }
