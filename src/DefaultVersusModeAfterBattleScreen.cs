@@ -44,8 +44,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
         if (stickObj)
         {
             // The found object must carry a TouchController.
-            var controller = stickObj.GetComponent<TouchController>();
-            controller.enabled = true;
+            stickObj.GetComponent<TouchController>().enabled = true;
         }
     }
 
@@ -70,8 +69,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
         Debug.Log("Show panel");
         // Every AudioSource is stopped before the music is scheduled, so battle audio does not
         // overlap it.
-        var sources = FindObjectsOfType<AudioSource>();
-        foreach(AudioSource source in sources)
+        foreach(AudioSource source in FindObjectsOfType<AudioSource>())
         {
             source.Stop();
         }
@@ -85,8 +83,7 @@ public class DefaultVersusModeAfterBattleScreen : VersusModeAfterBattleScreen {
         GameObject stickObj = GameObject.Find("CF-UFE-4Buttons(Clone)");
         if (stickObj)
         {
-            var controller = stickObj.GetComponent<TouchController>();
-            controller.enabled = false;
+            stickObj.GetComponent<TouchController>().enabled = false;
         }
 
         // we delay the music clip so that the game ending sfx can be heard clearly

@@ -97,7 +97,7 @@ public class DialogueManager : MonoBehaviour {
 		string str = string.Empty;
 		while(index < dialogue.Length){
 			//add char
-			str += dialogue[index++];;
+			str += dialogue[index++];
 			
 			//set text
 			textObject.text = str;

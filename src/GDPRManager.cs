@@ -41,7 +41,7 @@ public partial class GDPRManager:SingeltonBase<GDPRManager>
 
 	void DisplayConsentPanel()
 	{
-		Instantiate(Resources.Load("GDPRConsentConfirmation") as GameObject);
+		Instantiate(Resources.Load("GDPRConsentConfirmation"));
 		GAManager.Instance.LogDesignEvent("GDPR:PanelShow");
 		Debug.Log("Display Consent Panel");
 	}
